@@ -17,13 +17,13 @@ public class OrderRow : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns the first panel whose state is anything but UNPLACED, or null if all are UNPLACED.
+    /// Returns the first panel that no order is using, or null if every panel is IN_USE_BY_ORDER.
     /// </summary>
     public OrderPanel FindOpenPanel()
     {
         for(int i = 0; i < panels.Length; i++)
         {
-            if(panels[i].myState != OrderState.UNPLACED)
+            if(panels[i].myState != OrderPanel.PanelState.IN_USE_BY_ORDER)
             {
                 Debug.Log("found open panel: " + i);
                 return panels[i];
