@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine {
     public class Object {
-        public string name;
+        public virtual string name { get; set; }
 
         internal virtual bool Dead => false;
 
@@ -87,6 +87,7 @@ namespace UnityEngine {
     public class Component : Object {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
+        public override string name { get => gameObject.name; set => gameObject.name = value; }
         internal override bool Dead => gameObject.destroyed;
 
         public T GetComponent<T>() {
