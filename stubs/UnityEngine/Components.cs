@@ -48,7 +48,7 @@ namespace UnityEngine {
         public Vector3 ScreenToWorldPoint(Vector3 position) => position;
     }
 
-    public enum KeyCode { None, Space, Return, Escape }
+    public enum KeyCode { None, Escape }
 
     public static class Input {
         internal static KeyCode keyDown;
@@ -71,7 +71,7 @@ namespace UnityEngine {
     /// <summary>Every frame is 1/60 s of game time.</summary>
     public static class Time {
         public static float deltaTime => 1f / 60;
-        public static float time => Host.frame / 60f;
+        internal static float time => Host.frame / 60f;
     }
 
     public class WaitForSeconds {
