@@ -129,8 +129,8 @@ public class OrderManager : MonoBehaviour
     }
 
     /// <summary>
-    /// With a panel given, the first waiting order is put on it without checking the result of
-    /// PlaceOrder, and is removed even if PlaceOrder refused it.
+    /// With a panel given, the first waiting order that PlaceOrder accepts is put on it; a refused
+    /// order stays waiting.
     /// </summary>
     public void PlaceNextWaitingOrder(OrderPanel pToUse)
     {
@@ -147,9 +147,11 @@ public class OrderManager : MonoBehaviour
             //the panel itself calling the next order, OR the manager calling the next order
             if(pToUse != null)
             {
-                PlaceOrder(waitingOrders[i], pToUse);
-                waitingOrders.RemoveAt(i);
-                return;
+                if (PlaceOrder(waitingOrders[i], pToUse))
+                {
+                    waitingOrders.RemoveAt(i);
+                    return;
+                }
             }
             else if (PlaceOrder(waitingOrders[i], null))
             {

@@ -60,7 +60,8 @@ public class OrderPanel : MonoBehaviour {
 
     /// <summary>
     /// Slides up, clears the images after 0.7s, then returns to idle. State is already BLANK from
-    /// FinalClear at 0.7s, about 1s before this coroutine ends.
+    /// FinalClear at 0.7s, about 1s before this coroutine ends; an order set in that second keeps
+    /// the panel IN_USE_BY_ORDER.
     /// </summary>
     IEnumerator ClearPanel_Coroutine() {
         anim.SetTrigger("ToUp");
@@ -69,7 +70,7 @@ public class OrderPanel : MonoBehaviour {
         yield return new WaitForSeconds(.5f);
         anim.SetTrigger("ToIdle");
         yield return new WaitForSeconds(.5f);
-        myState = PanelState.BLANK;
+        if (myState != PanelState.IN_USE_BY_ORDER) { myState = PanelState.BLANK; }
         yield return null;
     }
 

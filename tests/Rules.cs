@@ -134,6 +134,23 @@ public class PlacingRules {
         Host.Frame();
         Assert.Equal(3, man.waitingOrders.Count);
         Assert.False(man.recipsOccupied[RecipientEnum.GORBACHEV]);
+
+        man.PlaceNextWaitingOrder(man.orderRow.panels[0]);
+        Assert.Equal(new[] { CallerEnum.LINCOLN, CallerEnum.NIXON }, man.waitingOrders.Select(o => o.caller));
+        Assert.Equal(CallerEnum.REAGAN, man.orderRow.panels[0].myOrder.caller);
+    }
+
+    [Fact]
+    public void ACallPlacedOnAPanelWhileItIsBeingClearedKeepsItInUse() {
+        Play.NewGame();
+        OrderManager man = Play.Get<OrderManager>("OrderManager");
+        man.orders.Clear();
+        OrderPanel panel = man.orderRow.panels[0];
+        panel.ClearPanel();
+        Play.Lines("wait 1");
+        man.waitingOrders.Add(new Order(CallerEnum.JFK, RecipientEnum.PUTIN, false, false, false, false, false, false));
+        Play.Lines("wait 1");
+        Assert.Equal(OrderPanel.PanelState.IN_USE_BY_ORDER, panel.myState);
     }
 }
 
